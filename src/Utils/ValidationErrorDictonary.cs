@@ -41,7 +41,7 @@ namespace Ixrerex.Utils
         /// <summary>
         /// Returns true if any one of the named fields has an error. An empty array returns false.
         /// </summary>
-        public bool GroupHasError(string[] properties)
+        public bool GroupHasError(params string[] properties)
         {
             return properties.Any(property => _errDictionary.ContainsKey(property));
         }
