@@ -44,7 +44,7 @@ namespace Ixrerex.Utils
                     initialDirectory = gvm.DefaultConfig.UserDefault.UserLoadFilePath;
                 }
                 // Example: mill code "ab", population 12 and load number 345 give "AB0012000345".
-                defFileName = String.Format("{0}{1:0000}{2:000000}", load.Header.MillCode.ToUpper(), load.Header.Population, load.Header.LoadNumber);
+                defFileName = String.Format("{0}{1:0000}{2:000000}", load.Header.MillCode?.ToUpper(), load.Header.Population, load.Header.LoadNumber);
             }
             else
             {
