@@ -163,7 +163,7 @@ namespace Ixrerex.ViewModel
             ForceSouceUpdate();
             if (new SaveAsCsv().Save(Load))
             {
-                MessageBox.Show(Application.Current.MainWindow, "The load could not be saved.", Resources.Menu_SaveCurrentLoad,
+                MessageBox.Show(Application.Current.MainWindow, Resources.LoadCouldNotBeSaved, Resources.Menu_SaveCurrentLoad,
                     MessageBoxButton.OK, MessageBoxImage.Error);
                 return;
             }
