@@ -40,8 +40,6 @@ namespace Ixrerex.Model
                                      MethodCullType7 = "2"
             };
 
-            // UserDefault is not deep-copied by Clone, so a clone shares this instance with the
-            // original.
             UserDefault = new UserDefault();
         }
         #endregion
@@ -54,14 +52,15 @@ namespace Ixrerex.Model
         #endregion
 
         /// <summary>
-        /// Header and MethodCullType get their own copies, so editing a clone's header or cull
-        /// methods leaves the original alone. UserDefault is still shared.
+        /// Header, MethodCullType and UserDefault get their own copies, so editing a clone's header,
+        /// cull methods or user defaults leaves the original alone.
         /// </summary>
         public object Clone()
         {
             var defaultConfig  = (DefaultConfig)MemberwiseClone();
             defaultConfig.Header = (Header)Header.Clone();
             defaultConfig.MethodCullType = (MethodCullType)MethodCullType.Clone();
+            defaultConfig.UserDefault = (UserDefault)UserDefault.Clone();
             return defaultConfig;
         }
     }

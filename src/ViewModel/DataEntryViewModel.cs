@@ -268,15 +268,17 @@ namespace Ixrerex.ViewModel
             log.SelectedLogSpeciesCode = Load.Header.SpeciesCode;
             log.SelectedLogConditionCode = Load.Header.ConditionCode;
             log.SelectedLogProductCode = Load.Header.ProductCode;
+            // The defaults go through the log's rules (undersize, gross volume); with a trim
+            // allowance the length class comes from the actual length instead.
+            log.Loading = false;
             if (userDefault.UserDefaultTopD > 0)
             {
                 log.TopDiameter = userDefault.UserDefaultTopD;
             }
-            if (userDefault.UserDefaultLenghtClass > 0)
+            if (userDefault.UserDefaultLenghtClass > 0 && !Load.Header.TrimAllowance)
             {
                 log.Length = userDefault.UserDefaultLenghtClass;
             }
-            log.Loading = false;
 
             Load.ScaleLogs.Insert(index, log);
             RenumberLogs();

@@ -36,7 +36,7 @@ namespace Xceed.Wpf.DataGrid
             var editable = !dataGridControl.ReadOnly && !column.ReadOnly && column.CellEditor != null &&
                            column.CellEditor.EditTemplate != null;
             ContentTemplate = editable ? column.CellEditor.EditTemplate : null;
-            SetBinding(ContentProperty, new Binding(column.FieldName) { Mode = editable ? BindingMode.TwoWay : BindingMode.OneWay });
+            SetBinding(ContentProperty, new Binding(column.FieldName) { Mode = editable ? BindingMode.TwoWay : BindingMode.OneWay, ValidatesOnDataErrors = true });
         }
 
         internal Column Column { get; }
