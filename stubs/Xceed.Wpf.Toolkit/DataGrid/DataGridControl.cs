@@ -33,6 +33,8 @@ namespace Xceed.Wpf.DataGrid
         {
             Columns.CollectionChanged += OnColumnsChanged;
             IsSynchronizedWithCurrentItem = true;
+            // Tab reaches the cell editors, never the grid itself: a grid with no rows has no cell to hand it on to.
+            IsTabStop = false;
             Grid.SetIsSharedSizeScope(this, true);
 
             // The titles stay in place while the rows scroll up and down; both scroll sideways together.
