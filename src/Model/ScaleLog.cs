@@ -195,9 +195,11 @@ namespace Ixrerex.Model
                                     break;
                                 default:
                                     ProductOverride = false;
-                                    // Reverts at once, then again at idle priority, so the bound
-                                    // editor settles on the old code after its own update ends.
+                                    // The old code is kept below and announced, which takes the
+                                    // bound editor back to it. The set queued at idle priority
+                                    // then finds it already in place.
                                     SelectedLogProductCode = oldValue;
+                                    value = oldValue;
                                     Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                                                                                             {
                                                                                                 SelectedLogProductCode =
@@ -229,6 +231,7 @@ namespace Ixrerex.Model
                                 default:
                                     ProductOverride = false;
                                     SelectedLogProductCode = oldValue;
+                                    value = oldValue;
                                     Dispatcher.CurrentDispatcher.BeginInvoke(new Action(() =>
                                                                                             {
                                                                                                 SelectedLogProductCode =
@@ -240,8 +243,8 @@ namespace Ixrerex.Model
                             }
                         }
                     }
-                    // Reached after either choice. On Cancel the value asked for is stored here,
-                    // and only the queued revert sets the old code back later.
+                    // Reached after either choice. On Cancel value holds the old code again, so the
+                    // code asked for is never stored.
                     _selectedLogProductCode = value;
                 }
                 else

@@ -86,11 +86,13 @@ namespace Ixrerex.Utils
                                 scaleLog.CullVolume = Common.ToInt32(inputLine.Substring(33, 5).Trim());
                                 scaleLog.ButtDiameter = Common.ToInt32(inputLine.Substring(38, 4).Trim());
                                 scaleLog.FlagCode = Common.FormatStringForLoad(inputLine.Substring(42, 1));
-                                scaleLog.LoadId = Common.ToInt32(inputLine.Substring(43, 3).Trim());
-                                // DBH sits at offsets 46-47. Shorter lines get 0.
+                                // The load id needs offsets 43-45 and DBH sits at 46-47. Shorter
+                                // lines get 0.
+                                scaleLog.LoadId = inputLine.Length >= 46 ? Common.ToInt32(inputLine.Substring(43, 3).Trim()) : 0;
                                 scaleLog.DiameterAtBreastHeight = inputLine.Length >= 48 ? Common.ToInt32(inputLine.Substring(46, 2).Trim()) : 0;
-                                // Override (offset 48) and actual length are read only from lines
-                                // of 50 or more characters. Shorter lines get no override.
+                                // Override (offset 48) is read only from lines of 50 or more
+                                // characters, and actual length from 52 or more. Shorter lines get
+                                // no override.
                                 if (inputLine.Length > 49)
                                 {
                                     scaleLog.ProductOverride = inputLine.Substring(48, 1).Equals("Y", StringComparison.InvariantCultureIgnoreCase);
@@ -100,7 +102,7 @@ namespace Ixrerex.Utils
                                     {
                                         scaleLog.ActualLength = Common.ToInt32(inputLine.Substring(49, 4));                                        
                                     }
-                                    else if (inputLine.Length >= 50)
+                                    else if (inputLine.Length >= 52)
                                     {
                                         // 3 digits only
                                         scaleLog.ActualLength = Common.ToInt32(inputLine.Substring(49, 3));
@@ -148,7 +150,7 @@ namespace Ixrerex.Utils
                         // An eight-character yyyymmdd date at 149-156 takes precedence. Otherwise
                         // the two-digit year at 71-72 is windowed: "98" gives 1998 and "05" gives
                         // 2005.
-                        if (inputLine.Length < 150 || inputLine.Substring(149,8).Trim().Length != 8)
+                        if (inputLine.Length < 157 || inputLine.Substring(149,8).Trim().Length != 8)
                         {
                             yyyy = inputLine[71] == '9' ? 1900 : 2000;
                             yyyy += Common.ToInt32(inputLine.Substring(71,2).Trim());
@@ -168,13 +170,13 @@ namespace Ixrerex.Utils
 
                         // A non-blank TM9 number at 157-166 replaces the seven-character one read
                         // from 90-96.
-                        if (inputLine.Length > 158 && inputLine.Substring(157, 10).Trim()!= "")
+                        if (inputLine.Length > 166 && inputLine.Substring(157, 10).Trim()!= "")
                         {
                             _load.Header.Tm9Number = Common.FormatStringForLoad(inputLine.Substring(157, 10));
                         }
                         
                         // get alberta stuff
-                        if (string.Compare("A", Common.FormatStringForLoad(inputLine.Substring(167, 1)), StringComparison.InvariantCultureIgnoreCase) == 0)
+                        if (inputLine.Length > 167 && string.Compare("A", Common.FormatStringForLoad(inputLine.Substring(167, 1)), StringComparison.InvariantCultureIgnoreCase) == 0)
                         {
                             // This only triggers the notice after import. Volumes are recalculated
                             // with Smalian for every trailer regardless.
@@ -186,17 +188,17 @@ namespace Ixrerex.Utils
                         // recalculate volumes using smalian
                         Calculation.RecalculateSmalianVolumes(_load.ScaleLogs);
 
-                        // These trailing fields are read only when the line reaches them. A load
-                        // number at 168-173 replaces the five-digit one from 66-70.
-                        if (inputLine.Length > 169)
+                        // These trailing fields are read only when the line holds the whole field.
+                        // A load number at 168-173 replaces the five-digit one from 66-70.
+                        if (inputLine.Length > 173)
                         {
                             _load.Header.LoadNumber = Common.ToInt32(inputLine.Substring(168, 6).Trim());
                         }
-                        if (inputLine.Length > 175)
+                        if (inputLine.Length > 193)
                         {
                             _load.Header.ScalerName = Common.FormatStringForLoad(inputLine.Substring(174, 20));
                         }
-                        if (inputLine.Length > 195)
+                        if (inputLine.Length > 199)
                         {
                             _load.Header.ScalerPermit = Common.FormatStringForLoad(inputLine.Substring(194, 6));
                         }

@@ -48,7 +48,7 @@ namespace Ixrerex.Utils
             }
             else
             {
-                initialDirectory = Path.GetFullPath(load.PathAndFile);
+                initialDirectory = Path.GetDirectoryName(Path.GetFullPath(load.PathAndFile));
                 // Keeps the current file name and swaps its extension for the CSV one, so imported
                 // text loads are proposed as CSV.
                 defFileName = Path.ChangeExtension(Path.GetFileName(load.PathAndFile), Properties.Resources.CsvExt);

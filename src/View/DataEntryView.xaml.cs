@@ -261,7 +261,7 @@ namespace Ixrerex.View
             while (XcdgLogDataGrid.Columns[previousCell].ReadOnly)
             {
                 previousCell--;
-                if (previousCell <= 0) previousCell = XcdgLogDataGrid.Columns.Count - 1;
+                if (previousCell < 0) previousCell = XcdgLogDataGrid.Columns.Count - 1;
             }
             XcdgLogDataGrid.CurrentColumn = XcdgLogDataGrid.Columns[previousCell];
         }
