@@ -45,10 +45,10 @@ namespace Ixrerex.Utils
                 // Each end area times length is halved and scaled by 1000, then rounded half-up on
                 // its own before the halves are added. For example, top 20, butt 30 and length 50
                 // give 78.54 rounded to 79, plus 176.71 rounded to 177, for a total of 256.
-                double topArea = 3.141592653589793 * Math.Pow((topDiameter / 200), 2);
+                double topArea = Math.PI * Math.Pow((topDiameter / 200), 2);
                 double topVol = (topArea * (length / 10));
                 topVol = Math.Floor((topVol * 1000 / 2) + .5);
-                double buttArea = 3.141592653589793 * Math.Pow((buttDiameter / 200), 2);
+                double buttArea = Math.PI * Math.Pow((buttDiameter / 200), 2);
                 double buttVol = (buttArea * (length / 10));
                 buttVol = Math.Floor((buttVol * 1000 / 2) + .5);
                 double tmpGrossVolume = topVol + buttVol;
@@ -177,8 +177,8 @@ namespace Ixrerex.Utils
             // Each end area is rounded in thousandths before averaging. For example, c1 = c2 = 20
             // gives 31 each. With length 50 that gives 155, and with c3 of 30, shorter than the
             // length, it halves to 78.
-            double tmpR1 = Math.Floor((3.141592653589793 * ((c1 / 200.0) * (c1 / 200.0)) * 1000) + .5);
-            double tmpR2 = Math.Floor((3.141592653589793 * ((c2 / 200.0) * (c2 / 200.0)) * 1000) + .5);
+            double tmpR1 = Math.Floor((Math.PI * ((c1 / 200.0) * (c1 / 200.0)) * 1000) + .5);
+            double tmpR2 = Math.Floor((Math.PI * ((c2 / 200.0) * (c2 / 200.0)) * 1000) + .5);
             double tmpReduction = (tmpR1 + tmpR2) / 2;
             double tmpVolume = Math.Floor((tmpReduction * (length / 10.0)) + .5);
 
@@ -205,8 +205,8 @@ namespace Ixrerex.Utils
             double r2;
             double dVolume = 0d;
 
-            R1 = 3.141592653589793 * (c1 / 2.0) * (c1 / 2.0);
-            r2 = 3.141592653589793 * ((c2 - 2) / 2.0) * ((c2 - 2) / 2.0);
+            R1 = Math.PI * (c1 / 2.0) * (c1 / 2.0);
+            r2 = Math.PI * ((c2 - 2) / 2.0) * ((c2 - 2) / 2.0);
 
             // Both areas carry the same pi factor, so only the squared diameters matter in the
             // ratio. r2 uses c2 reduced by 2.
@@ -215,7 +215,7 @@ namespace Ixrerex.Utils
                 // When the ratio is at most one half, the deduction is half a cylinder of diameter
                 // c2 over the decay length c3. Otherwise the log is rescaled at its length less
                 // half of c3.
-                dVolume = 3.141592653589793 * (c2 / 200.0) * (c2 / 200.0) * (c3 / 10.0);
+                dVolume = Math.PI * (c2 / 200.0) * (c2 / 200.0) * (c3 / 10.0);
                 dVolume = Math.Floor((dVolume * 0.5 * 1000) + .5);
             }
             else
@@ -477,9 +477,8 @@ namespace Ixrerex.Utils
             int nLenCm = 0;
             double dActLen = Convert.ToDouble(actLength);
 
-            // Values outside 51 to 9025 return 0. These bounds match Common.MinActualLength and
-            // Common.MaxActualLength.
-            if ((dActLen >= 51) && (dActLen <= 9025))
+            // Values outside 51 to 9025 return 0.
+            if ((dActLen >= Common.MinActualLength) && (dActLen <= Common.MaxActualLength))
             {
                 // Allowances by band: 240 to 355 loses 5. Within 356 to 480, only values above 365
                 // lose 10, so 356 to 365 pass unchanged. 481 to 490 pass unchanged, and anything

@@ -43,7 +43,7 @@ namespace Ixrerex.Utils
 		public const int MinLoadNum = 0;
 		public const int MaxLoadNum = 999999;
 		/// <summary>
-		/// These must stay equal to the range tested in Calculation.LengthFromActualLength.
+		/// Calculation.LengthFromActualLength gives 0 outside this range.
 		/// </summary>
 		public const int MinActualLength = 51;
 		public const int MaxActualLength = 9025;

@@ -147,27 +147,27 @@ namespace Ixrerex.Utils
 
             // Each text field is cut to a fixed width, for example SubDisposition to 4 characters
             // and ScalerName to 40.
-            load.Header.Licensee = TruncateString(Common.FormatStringForLoad(row[0]),20);
-            load.Header.MillName = TruncateString(Common.FormatStringForLoad(row[1]), 20);
+            load.Header.Licensee = TruncateString(Common.FormatStringForLoad(row[0]), Common.LicenseeMaxLen);
+            load.Header.MillName = TruncateString(Common.FormatStringForLoad(row[1]), Common.MillNameMaxLen);
             load.Header.MillNumber = Common.ToInt32(row[2]);
-            load.Header.Disposition = TruncateString(Common.FormatStringForLoad(row[3]), 10);
-            load.Header.SubDisposition = TruncateString(Common.FormatStringForLoad(row[4]), 4);
-            load.Header.Source = TruncateString(Common.FormatStringForLoad(row[5]), 20);
+            load.Header.Disposition = TruncateString(Common.FormatStringForLoad(row[3]), Common.DispositionMaxLen);
+            load.Header.SubDisposition = TruncateString(Common.FormatStringForLoad(row[4]), Common.SubDispositionMaxLen);
+            load.Header.Source = TruncateString(Common.FormatStringForLoad(row[5]), Common.SourceMaxLen);
             load.Header.LoadNumber = Common.ToInt32(row[6]);
-            load.Header.DateWeighed = TruncateString(Common.FormatStringForLoad(row[7]), 10);
+            load.Header.DateWeighed = TruncateString(Common.FormatStringForLoad(row[7]), Common.DateWeighedMaxLen);
             load.Header.Population = Common.ToInt32(row[8]);
             load.Header.TopDiameter = Common.ToInt32(row[9]);
             load.Header.NetWeight = Common.ToInt32(row[10]);
-            load.Header.Tm9Number = TruncateString(Common.FormatStringForLoad(row[11]), 10);
-            load.Header.SpeciesCode = TruncateString(Common.FormatStringForLoad(row[12]), 2);
-            load.Header.ConditionCode = TruncateString(Common.FormatStringForLoad(row[13]), 2);
-            load.Header.ProductCode = TruncateString(Common.FormatStringForLoad(row[14]), 2);
+            load.Header.Tm9Number = TruncateString(Common.FormatStringForLoad(row[11]), Common.Tm9NumberMaxLen);
+            load.Header.SpeciesCode = TruncateString(Common.FormatStringForLoad(row[12]), Common.SpeciesCodeMaxLen);
+            load.Header.ConditionCode = TruncateString(Common.FormatStringForLoad(row[13]), Common.ConditionCodeMaxLen);
+            load.Header.ProductCode = TruncateString(Common.FormatStringForLoad(row[14]), Common.ProductCodeMaxLen);
             load.Header.LogLength = Common.ToInt32(row[15]);
-            load.Header.BlockNumber = TruncateString(Common.FormatStringForLoad(row[16]), 4);
+            load.Header.BlockNumber = TruncateString(Common.FormatStringForLoad(row[16]), Common.BlockNumberMaxLen);
             load.Header.NumTreesInLoad = Common.ToInt32(row[17]);
-            load.Header.MillCode = TruncateString(Common.FormatStringForLoad(row[18]), 2);
-            load.Header.ScalerName = TruncateString(Common.FormatStringForLoad(row[19]), 40);
-            load.Header.ScalerPermit = TruncateString(Common.FormatStringForLoad(row[20]), 12);
+            load.Header.MillCode = TruncateString(Common.FormatStringForLoad(row[18]), Common.MillCodeMaxLen);
+            load.Header.ScalerName = TruncateString(Common.FormatStringForLoad(row[19]), Common.ScalerNameMaxLen);
+            load.Header.ScalerPermit = TruncateString(Common.FormatStringForLoad(row[20]), Common.ScalerPermitMaxLen);
             // Any non-blank value other than "N" (any case) reads as true, so "Y" and "1" both
             // give true.
             load.Header.SmallSawLog = (!String.IsNullOrEmpty(row[21]) && !row[21].Equals("N", StringComparison.InvariantCultureIgnoreCase));

@@ -206,8 +206,8 @@ namespace Ixrerex.Utils
             if (topDiameter % 2 != 0)
                 msg = Resources.ValTopDiaEven + System.Environment.NewLine;
 
-            if (topDiameter < 2 || topDiameter > 76)
-                msg = String.Format(Resources.ValTopDiaFromXtoY, 2, 76) + System.Environment.NewLine;
+            if (topDiameter < Common.MinTopD || topDiameter > Common.MaxTopD)
+                msg = String.Format(Resources.ValTopDiaFromXtoY, Common.MinTopD, Common.MaxTopD) + System.Environment.NewLine;
 
             if (string.IsNullOrEmpty(msg))
                 return null;
@@ -226,8 +226,8 @@ namespace Ixrerex.Utils
             if (topDiameter % 2 != 0)
                 msg = Resources.ValTopDiaEven + System.Environment.NewLine;
 
-            if (topDiameter < 2 || topDiameter > 76)
-                msg = String.Format(Resources.ValTopDiaFromXtoY, 2, 76) + System.Environment.NewLine;
+            if (topDiameter < Common.MinTopD || topDiameter > Common.MaxTopD)
+                msg = String.Format(Resources.ValTopDiaFromXtoY, Common.MinTopD, Common.MaxTopD) + System.Environment.NewLine;
 
             if (string.IsNullOrEmpty(msg))
                 return null;
@@ -255,8 +255,8 @@ namespace Ixrerex.Utils
             // range message.
             if (population <= 0)
                 return Resources.ValPopRequired;
-            if (population < 1 || population > 9999)
-                return String.Format(Resources.ValPopFromXtoY, 1, 9999);
+            if (population < Common.MinPop || population > Common.MaxPop)
+                return String.Format(Resources.ValPopFromXtoY, Common.MinPop, Common.MaxPop);
 
             return null;
         }
@@ -279,8 +279,8 @@ namespace Ixrerex.Utils
                 msg = msg + Resources.ValTopDiaEven + System.Environment.NewLine;
             // && binds tighter than ||, so this reads (topD > 0 && topD < 2) || topD > 76. A value
             // of 1 is flagged as both odd and out of range.
-            if (topD > 0 && topD < 2 || topD > 76)
-                msg = msg + String.Format(Resources.ValTopDiaFromXtoY, 2, 76) + System.Environment.NewLine;
+            if (topD > 0 && topD < Common.MinTopD || topD > Common.MaxTopD)
+                msg = msg + String.Format(Resources.ValTopDiaFromXtoY, Common.MinTopD, Common.MaxTopD) + System.Environment.NewLine;
             // The butt comparison is skipped while the butt diameter is still 0, meaning not yet
             // entered.
             if (buttD > 0 && topD > buttD)
@@ -299,8 +299,8 @@ namespace Ixrerex.Utils
                 msg = msg + Resources.ValTopDiaEven + System.Environment.NewLine;
             // Zero is accepted as "no default", and negatives skip the range check.
             if (topD > 0)
-                if (topD < 2 || topD > 76)
-                    msg = msg + String.Format(Resources.ValTopDiaFromXtoY, 2, 76) + System.Environment.NewLine;
+                if (topD < Common.MinTopD || topD > Common.MaxTopD)
+                    msg = msg + String.Format(Resources.ValTopDiaFromXtoY, Common.MinTopD, Common.MaxTopD) + System.Environment.NewLine;
 
             if (string.IsNullOrEmpty(msg))
                 return null;
@@ -315,9 +315,9 @@ namespace Ixrerex.Utils
                 msg = msg + Resources.ValLogLenEven + System.Environment.NewLine;
             // The range message applies only to non-zero lengths. Zero gets the blank message
             // instead, and a negative value gets no message here apart from an odd-number one.
-            if (length < 6 || length > 900)
+            if (length < Common.MinLogLen || length > Common.MaxLogLen)
                 if (length > 0)
-                    msg = msg + String.Format(Resources.ValLogLenFromXtoY, 6, 900) + System.Environment.NewLine;
+                    msg = msg + String.Format(Resources.ValLogLenFromXtoY, Common.MinLogLen, Common.MaxLogLen) + System.Environment.NewLine;
             if (length == 0)
                 msg = msg + Resources.ValLenBlank + System.Environment.NewLine;
 
@@ -335,8 +335,8 @@ namespace Ixrerex.Utils
             // The actual length is validated only when trim allowance is on. Otherwise any value
             // passes.
             if (trimAllowance && actualLogLength > 0)
-                if (actualLogLength < 51 || actualLogLength > 9025)
-                    msg = msg + String.Format(Resources.ValActualLength, 51, 9025) + System.Environment.NewLine;
+                if (actualLogLength < Common.MinActualLength || actualLogLength > Common.MaxActualLength)
+                    msg = msg + String.Format(Resources.ValActualLength, Common.MinActualLength, Common.MaxActualLength) + System.Environment.NewLine;
             if (trimAllowance && actualLogLength == 0)
                 msg = msg + Resources.ValActLenBlank + System.Environment.NewLine;
 
@@ -353,9 +353,9 @@ namespace Ixrerex.Utils
                 msg = Resources.ValLogLenEven + System.Environment.NewLine;
             // As in HeaderTopDiameter, the range message replaces the odd-number message instead
             // of adding to it.
-            if (iLength < 6 || iLength > 900)
+            if (iLength < Common.MinLogLen || iLength > Common.MaxLogLen)
                 if (iLength > 0)
-                    msg = String.Format(Resources.ValLogLenFromXtoY, 6, 900) + System.Environment.NewLine;
+                    msg = String.Format(Resources.ValLogLenFromXtoY, Common.MinLogLen, Common.MaxLogLen) + System.Environment.NewLine;
 
             if (string.IsNullOrEmpty(msg))
                 return null;
@@ -370,9 +370,9 @@ namespace Ixrerex.Utils
                 msg = msg + Resources.ValButtDiaBlank + System.Environment.NewLine;
             if (buttD % 2 != 0)
                 msg = msg + Resources.ValButtDiaEven + System.Environment.NewLine;
-            if (buttD < 8 || buttD > 150)
+            if (buttD < Common.MinButtD || buttD > Common.MaxButtD)
                 if (buttD > 0)
-                    msg = msg + String.Format(Resources.ValButtDiaFromXtoY, 8, 150) + System.Environment.NewLine;
+                    msg = msg + String.Format(Resources.ValButtDiaFromXtoY, Common.MinButtD, Common.MaxButtD) + System.Environment.NewLine;
             // The top-versus-butt check waits until the butt diameter is non-zero, the same rule
             // TopDiameter uses.
             if (topD > buttD && buttD > 0)

@@ -2,6 +2,7 @@ using System.Collections.ObjectModel;
 using Ixrerex.Model;
 using Ixrerex.Model.StaticLists;
 using Ixrerex.Properties;
+using Ixrerex.Utils;
 
 namespace Ixrerex.ViewModel
 {
@@ -190,26 +191,25 @@ namespace Ixrerex.ViewModel
 
             // Load The Valid Vaule Ranges
             HelpValidRanges = new ObservableCollection<HelpValidRange>();
-            // These ranges are fixed here and shown in help only; this class does not use them for
-            // validation.
+            // Validate checks the same ranges; here they are only shown.
             HelpValidRanges.Add(new HelpValidRange
             {
-                Item = Resources.ButtDiameterCm, From = 8, To = 150
+                Item = Resources.ButtDiameterCm, From = Common.MinButtD, To = Common.MaxButtD
             });
             HelpValidRanges.Add(new HelpValidRange
             {
-                Item = Resources.TopDiameterCm, From = 2, To = 76
+                Item = Resources.TopDiameterCm, From = Common.MinTopD, To = Common.MaxTopD
             });
             // The length range is in centimetres, for example 51 to 9025 cm, which is about 0.5 m
             // to 90 m.
             HelpValidRanges.Add(new HelpValidRange
             {
-                Item = Resources.ActualLengthCm, From = 51, To = 9025
+                Item = Resources.ActualLengthCm, From = Common.MinActualLength, To = Common.MaxActualLength
             });
             // The length class is in decimetres, so 6 to 900 dm is 0.6 m to 90 m.
             HelpValidRanges.Add(new HelpValidRange
             {
-                Item = Resources.LengthClassDm, From = 6, To = 900
+                Item = Resources.LengthClassDm, From = Common.MinLogLen, To = Common.MaxLogLen
             });
         }
     }
