@@ -20,19 +20,19 @@ namespace Ixrerex.Model
             // A null field stays null in the clone, so string.Copy is never passed null.
             return new MethodCullType
                        {
-                           MethodCullType1 = this.MethodCullType1 == null ?(string) null : string.Copy(this.MethodCullType1),
+                           MethodCullType1 = this.MethodCullType1 == null ? null : string.Copy(this.MethodCullType1),
                            MethodCullType2 = this.MethodCullType2 == null ?
-                               (string) null : string.Copy(this.MethodCullType2),
+                               null : string.Copy(this.MethodCullType2),
                            MethodCullType3 = this.MethodCullType3 == null ?
-                               (string) null : string.Copy(this.MethodCullType3),
+                               null : string.Copy(this.MethodCullType3),
                            MethodCullType4 = this.MethodCullType4 == null ?
-                               (string) null : string.Copy(this.MethodCullType4),
+                               null : string.Copy(this.MethodCullType4),
                            MethodCullType5 = this.MethodCullType5 == null ?
-                               (string) null : string.Copy(this.MethodCullType5),
+                               null : string.Copy(this.MethodCullType5),
                            MethodCullType6 = this.MethodCullType6 == null ?
-                               (string) null : string.Copy(this.MethodCullType6),
+                               null : string.Copy(this.MethodCullType6),
                            MethodCullType7 = this.MethodCullType7 == null ?
-                              (string) null : string.Copy(this.MethodCullType7)
+                              null : string.Copy(this.MethodCullType7)
                        };
         }
     }

@@ -14,7 +14,7 @@ namespace Ixrerex.Model
 
         public object Clone()
         {
-            return new UserDefault { UserDefaultTopD = this.UserDefaultTopD, UserDefaultLenghtClass = this.UserDefaultLenghtClass, UserLoadFilePath = this.UserLoadFilePath == null ? (string)null : string.Copy(this.UserLoadFilePath) };
+            return new UserDefault { UserDefaultTopD = this.UserDefaultTopD, UserDefaultLenghtClass = this.UserDefaultLenghtClass, UserLoadFilePath = this.UserLoadFilePath == null ? null : string.Copy(this.UserLoadFilePath) };
         }
     }
 }

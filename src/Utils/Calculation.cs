@@ -263,7 +263,7 @@ namespace Ixrerex.Utils
                 return;
             }
 
-            var tmpSelectedLogProductCode = String.Copy(scaleLog.SelectedLogProductCode);
+            var tmpSelectedLogProductCode = scaleLog.SelectedLogProductCode;
             tmpSelectedLogProductCode = scaleLog.LoadHeader.ProductCode.Equals(Properties.Resources.ProductCode_18, StringComparison.InvariantCultureIgnoreCase)
                 ? DetermineOsbActualLogProductCode(scaleLog, tmpSelectedLogProductCode)
                 : DetermineNonOsbActualLogProductCode(scaleLog, tmpSelectedLogProductCode);

@@ -230,9 +230,7 @@ namespace Ixrerex.View
             {
                 if ((XcdgLogDataGrid.CurrentItem != null) && XcdgLogDataGrid.SelectedIndex + 1 == XcdgLogDataGrid.Items.Count)
                 {
-                    var messenger = Messenger.Default;
-                    var message = new IxrerexMessage("AddNewLog", null);
-                    messenger.Send(message, "DestinationDataEntryVm");
+                    Messenger.Default.Send(new IxrerexMessage("AddNewLog", null), "DestinationDataEntryVm");
                     return;
                 }
 

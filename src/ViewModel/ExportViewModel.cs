@@ -248,11 +248,11 @@ namespace Ixrerex.ViewModel
             ValidateLoads();
         }
 
-        private void OnRemoveCommand(object routedEventArgs)
+        private void OnRemoveCommand(RoutedEventArgs routedEventArgs)
         {
             // This assumes the event source is a Button whose DataContext is the row's ExportFile.
             // Any other source throws an InvalidCastException.
-            var button = (Button)((RoutedEventArgs)routedEventArgs).Source;
+            var button = (Button)routedEventArgs.Source;
             var exportFile = button.DataContext as ExportFile;
 
             IsRejectedListVisible = Visibility.Collapsed;
@@ -335,8 +335,7 @@ namespace Ixrerex.ViewModel
         private void OnGenerateReportCommand()
         {
             var cachedCursor = Mouse.OverrideCursor;
-            var ct = DateTime.Now;
-            var reportFileName = string.Format(Resources.RptMulipleLoadSummaryFileNamePrefix, ct.ToString(Resources.SaveDateFormat));
+            var reportFileName = string.Format(Resources.RptMulipleLoadSummaryFileNamePrefix, DateTime.Now.ToString(Resources.SaveDateFormat));
             Mouse.OverrideCursor = Cursors.Wait;
             var childWindow = new ReportView
             {
@@ -378,13 +377,9 @@ namespace Ixrerex.ViewModel
                 return false;
             }
 
-            Stream stream = null;
-            CsvFileWriter output = null;
-
             // The stream is opened before the try block. If the CsvFileWriter constructor throws,
             // the finally does not run and the stream is not disposed.
-            stream = save.OpenFile();
-            output = new CsvFileWriter(stream);
+            var output = new CsvFileWriter(save.OpenFile());
 
             var exprow = new List<string>();
             try
@@ -511,7 +506,7 @@ namespace Ixrerex.ViewModel
 		/// </summary>
 		private static LoadSummary ReadLoad(string fileNameAndPath)
         {
-			var load = new Load(){PathAndFile = fileNameAndPath, Header = new Header(){}, ScaleLogs = new ObservableCollection<ScaleLog>(){}};
+			var load = new Load { PathAndFile = fileNameAndPath, Header = new Header(), ScaleLogs = new ObservableCollection<ScaleLog>() };
 
             var loadSummary = new LoadSummary();
             var csv = new CsvFileReader(fileNameAndPath, EmptyLineBehavior.NoColumns);

@@ -13,7 +13,7 @@ namespace Ixrerex.Model.StaticLists
 
         public object Clone()
         {
-            return new SpCdPrCode { Id = this.Id, Code = this.Code == null ? (string)null : string.Copy(this.Code), Name = this.Name == null ? null : string.Copy(this.Name) };
+            return new SpCdPrCode { Id = this.Id, Code = this.Code == null ? null : string.Copy(this.Code), Name = this.Name == null ? null : string.Copy(this.Name) };
 
         }
     }
