@@ -23,7 +23,7 @@ namespace Ixrerex
             DispatcherHelper.Initialize();
         }
 
-        private void ApplcationStartup(object sender, StartupEventArgs e)
+        private void ApplicationStartup(object sender, StartupEventArgs e)
         {
             
         }

@@ -213,43 +213,43 @@ namespace Ixrerex.Model
                 _cullTypes = new ObservableCollection<CullType>
                                  {
                                      new CullType(),
-                                     BuildCullTypeWithAllowdCullMethods(1, Resources.CullTypeCode_1, Resources.CullType_HeartRot, int.Parse(defaults.MethodCullType.MethodCullType1)
+                                     BuildCullTypeWithAllowedCullMethods(1, Resources.CullTypeCode_1, Resources.CullType_HeartRot, int.Parse(defaults.MethodCullType.MethodCullType1)
                                         , new[]
                                                                 {
                                                                     2, 3, 4,
                                                                     5, 6, 7
                                                                 }),
-                                     BuildCullTypeWithAllowdCullMethods(2, Resources.CullTypeCode_2, Resources.CullType_EndRot, int.Parse(defaults.MethodCullType.MethodCullType2),
+                                     BuildCullTypeWithAllowedCullMethods(2, Resources.CullTypeCode_2, Resources.CullType_EndRot, int.Parse(defaults.MethodCullType.MethodCullType2),
                                                                     new[]
                                                                         {
                                                                             3, 4, 5,
                                                                             7, 8
                                                                         }),
-                                     BuildCullTypeWithAllowdCullMethods(3, Resources.CullTypeCode_3, Resources.CullType_SapRot, int.Parse(defaults.MethodCullType.MethodCullType3),
+                                     BuildCullTypeWithAllowedCullMethods(3, Resources.CullTypeCode_3, Resources.CullType_SapRot, int.Parse(defaults.MethodCullType.MethodCullType3),
                                                                     new[]
                                                                         {
                                                                             1, 2, 3,
                                                                             4, 5, 7
                                                                         }),
-                                     BuildCullTypeWithAllowdCullMethods(4, Resources.CullTypeCode_4, Resources.CullType_CatFace, int.Parse(defaults.MethodCullType.MethodCullType4),
+                                     BuildCullTypeWithAllowedCullMethods(4, Resources.CullTypeCode_4, Resources.CullType_CatFace, int.Parse(defaults.MethodCullType.MethodCullType4),
                                                                     new[]
                                                                         {
                                                                             2, 3, 4,
                                                                             5, 7
                                                                         }),
-                                     BuildCullTypeWithAllowdCullMethods(5, Resources.CullTypeCode_5, Resources.CullType_Crook, int.Parse(defaults.MethodCullType.MethodCullType5),
+                                     BuildCullTypeWithAllowedCullMethods(5, Resources.CullTypeCode_5, Resources.CullType_Crook, int.Parse(defaults.MethodCullType.MethodCullType5),
                                                                     new[]
                                                                         {
                                                                             2, 3, 4,
                                                                             7
                                                                         }),
-                                     BuildCullTypeWithAllowdCullMethods(6, Resources.CullTypeCode_6, Resources.CullType_ShakeCracks, int.Parse(defaults.MethodCullType.MethodCullType6),
+                                     BuildCullTypeWithAllowedCullMethods(6, Resources.CullTypeCode_6, Resources.CullType_ShakeCracks, int.Parse(defaults.MethodCullType.MethodCullType6),
                                                                     new[]
                                                                         {
                                                                             2, 3, 4,
                                                                             5, 7
                                                                         }),
-                                     BuildCullTypeWithAllowdCullMethods(7, Resources.CullTypeCode_7, Resources.CullType_Crotch, int.Parse(defaults.MethodCullType.MethodCullType7),
+                                     BuildCullTypeWithAllowedCullMethods(7, Resources.CullTypeCode_7, Resources.CullType_Crotch, int.Parse(defaults.MethodCullType.MethodCullType7),
                                                                     new[]
                                                                         {
                                                                             2, 3, 4,
@@ -357,7 +357,7 @@ namespace Ixrerex.Model
         /// Keeps only the ids in allowedCullMethodsInts that exist among the methods, sorted by id.
         /// An unknown id is silently dropped, and a repeated id yields a duplicate entry.
         /// </summary>
-        private CullType BuildCullTypeWithAllowdCullMethods(int id, string code, string name, int defaultCullMethodId, System.Collections.Generic.IEnumerable<int> allowedCullMethodsInts)
+        private CullType BuildCullTypeWithAllowedCullMethods(int id, string code, string name, int defaultCullMethodId, System.Collections.Generic.IEnumerable<int> allowedCullMethodsInts)
         {
             var cullMethodTypes = GetCullMethods();
             // The join projects the shared CullMethod instances, so every cull type references the

@@ -105,8 +105,8 @@ namespace Ixrerex.Utils
             if (trimmed.Length < 3)
                 return false;
 
-            string firt3Char = trimmed.Substring(0, 3);
-            bool hasValidDisp = validDispoAndSrc.Any(s => s.Equals(firt3Char, StringComparison.CurrentCultureIgnoreCase));
+            string first3Char = trimmed.Substring(0, 3);
+            bool hasValidDisp = validDispoAndSrc.Any(s => s.Equals(first3Char, StringComparison.CurrentCultureIgnoreCase));
             return hasValidDisp;
         }
 

@@ -60,7 +60,7 @@ namespace Ixrerex.Utils
         /// <summary>
         /// Returns the error message (or null) for a given property(field).
         /// </summary>
-        public string GetPopertyError(string property)
+        public string GetPropertyError(string property)
         {
             // A missing key and a key stored with a null message both return null.
             string errorMessage;

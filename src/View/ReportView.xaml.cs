@@ -14,8 +14,8 @@ namespace Ixrerex.View
     public partial class ReportView : Window, IDisposable
     {
         private bool _isReportViewerLoaded;
-        private BindingSource _productBindingSource;
-        private IContainer mform_components;
+        private BindingSource _loadSummaryBindingSource;
+        private IContainer _components;
         public LoadSummary LoadSummary { get; set; }
         public List<LoadSummary> LoadSummaries { get; set; }
         public string ReportFileName { get; set; }
@@ -117,30 +117,30 @@ namespace Ixrerex.View
                 ReportViewer.ZoomMode = ZoomMode.Percent;
 
                 // The container owns the binding source, and both are disposed in Dispose.
-                mform_components = new System.ComponentModel.Container();
+                _components = new System.ComponentModel.Container();
                 ReportDataSource reportDataSource = new ReportDataSource();
-                _productBindingSource = new BindingSource(mform_components);
+                _loadSummaryBindingSource = new BindingSource(_components);
 
-                ((ISupportInitialize)(_productBindingSource)).BeginInit();
+                ((ISupportInitialize)(_loadSummaryBindingSource)).BeginInit();
 
                 // Must match the data set name in the RDLC file.
                 reportDataSource.Name = ReportDatasetName;
-                reportDataSource.Value = _productBindingSource;
+                reportDataSource.Value = _loadSummaryBindingSource;
 
                 ReportViewer.LocalReport.DataSources.Add(reportDataSource);
                 ReportViewer.LocalReport.ReportEmbeddedResource = RdlcFile;
 
-                ((ISupportInitialize)(_productBindingSource)).EndInit();
+                ((ISupportInitialize)(_loadSummaryBindingSource)).EndInit();
 
                 // The data is assigned after the data source is registered. The report reads
                 // whatever the binding source holds when it is rendered.
                 if (IsSingleLoadReport)
                 {
-                    _productBindingSource.DataSource = LoadSummary;
+                    _loadSummaryBindingSource.DataSource = LoadSummary;
                 }
                 else
                 {
-                    _productBindingSource.DataSource = LoadSummaries;
+                    _loadSummaryBindingSource.DataSource = LoadSummaries;
                 }
 
                 // A null SourceFileName is replaced with an empty string so the parameter always
@@ -161,10 +161,10 @@ namespace Ixrerex.View
         {
             if (disposing)
             {
-                if (_productBindingSource != null)
-                    _productBindingSource.Dispose();
-                if (mform_components != null)
-                    mform_components.Dispose();
+                if (_loadSummaryBindingSource != null)
+                    _loadSummaryBindingSource.Dispose();
+                if (_components != null)
+                    _components.Dispose();
             }
         }
 

@@ -133,7 +133,7 @@ namespace Ixrerex.ViewModel
         /// <summary>
         /// Commits the grid cell being edited, so its value is in the load before IsDirty is read.
         /// </summary>
-        public void ForceSouceUpdate()
+        public void ForceSourceUpdate()
         {
             if (LogDataGrid.IsBeingEdited)
             {
@@ -160,7 +160,7 @@ namespace Ixrerex.ViewModel
                 OnSaveAs();
                 return;
             }
-            ForceSouceUpdate();
+            ForceSourceUpdate();
             if (new SaveAsCsv().Save(Load))
             {
                 MessageBox.Show(Application.Current.MainWindow, Resources.LoadCouldNotBeSaved, Resources.Menu_SaveCurrentLoad,
@@ -180,7 +180,7 @@ namespace Ixrerex.ViewModel
             {
                 return;
             }
-            ForceSouceUpdate();
+            ForceSourceUpdate();
             if (new SaveAsCsv().SaveAs(Load))
             {
                 return;
@@ -198,7 +198,7 @@ namespace Ixrerex.ViewModel
             {
                 return;
             }
-            ForceSouceUpdate();
+            ForceSourceUpdate();
             if (IsDirty && MessageBox.Show(Application.Current.MainWindow, Resources.UnsavedChangesWillBeLost, Resources.PossibleDataLoss,
                     MessageBoxButton.OKCancel, MessageBoxImage.Warning, MessageBoxResult.Cancel) == MessageBoxResult.Cancel)
             {
@@ -260,7 +260,7 @@ namespace Ixrerex.ViewModel
             {
                 return;
             }
-            ForceSouceUpdate();
+            ForceSourceUpdate();
             var userDefault = new ViewModelLocator().GlobalVm.DefaultConfig.UserDefault;
             var log = new ScaleLog { Loading = true };
             log.LoadHeader = Load.Header;
@@ -314,7 +314,7 @@ namespace Ixrerex.ViewModel
             {
                 return null;
             }
-            ForceSouceUpdate();
+            ForceSourceUpdate();
             var current = LogDataGrid.CurrentItem as ScaleLog;
             var dialog = new DeleteLogView { Owner = Application.Current.MainWindow, Title = title };
             dialog.TbxLogId.Text = current == null ? string.Empty : current.LogId.ToString(CultureInfo.InvariantCulture);

@@ -416,8 +416,8 @@ namespace Ixrerex.ViewModel
                 // The header has as many group column sets as the load with the most groups.
                 // Concat with 0 keeps Max from throwing on an empty sequence. Loads with fewer
                 // groups get shorter rows, with no trailing empty cells.
-                var noGroupSummaries = loadSummaries.Select(loadSummary => loadSummary.GroupSummaries.Count);
-                var maxGroupSummaries = noGroupSummaries.Concat(new[] { 0 }).Max();
+                var groupSummaryCounts = loadSummaries.Select(loadSummary => loadSummary.GroupSummaries.Count);
+                var maxGroupSummaries = groupSummaryCounts.Concat(new[] { 0 }).Max();
 
                 // Groups are numbered from 1. For example, a maximum of 2 groups adds 14 columns
                 // after the 27 fixed ones, 41 in total.
@@ -564,10 +564,10 @@ namespace Ixrerex.ViewModel
 
                 load.Header.LoadNumber = Common.ToInt32(row[6]);
 
-                var lnrValidationMessage = Validate.HeaderLoadNumber(load.Header.LoadNumber);
-                if (!string.IsNullOrEmpty(lnrValidationMessage))
+                var loadNumberValidation = Validate.HeaderLoadNumber(load.Header.LoadNumber);
+                if (!string.IsNullOrEmpty(loadNumberValidation))
                 {
-                    throw new InvalidDataException(string.Format(Resources.ExportTransferFileHeaderError, lnrValidationMessage));
+                    throw new InvalidDataException(string.Format(Resources.ExportTransferFileHeaderError, loadNumberValidation));
                 }
 
                 load.Header.DateWeighed = string.IsNullOrEmpty(row[7]) ? string.Empty : row[7].Trim();

@@ -49,13 +49,13 @@ namespace Ixrerex.ViewModel
         {
             // Load a Clone copy of  Default values
             // changes to copy have no effect on Current values 
-            LoadCopyOfDefualtValues();
+            LoadCopyOfDefaultValues();
         }
 
         /// <summary>
         /// Make a copy of the Default config values
         /// </summary>
-        private void LoadCopyOfDefualtValues()
+        private void LoadCopyOfDefaultValues()
         {
             // Load the Species codes
             _dataService.GetSpeciesCodes((speciesCodes, error) =>

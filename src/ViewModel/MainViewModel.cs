@@ -79,12 +79,12 @@ namespace Ixrerex.ViewModel
 			ShowOpenFileDialog = new RelayCommand(OnShowOpenFileDialog, () => true);
 			ShowExport = new RelayCommand(OnExportSummary, () => true);
 			ShowHelp = new RelayCommand(OnShowHelp, () => true);
-			ShowKeyboardHelp = new RelayCommand(OShowKeyboardHelp, () => true);
+			ShowKeyboardHelp = new RelayCommand(OnShowKeyboardHelp, () => true);
 			ShowCullMeasurementsHelp = new RelayCommand(OnShowCullMeasurementsHelp, () => true);
 			ShowGenReport = new RelayCommand(OnGenerateFullReport, () => true);
 
 			// Closing Command for Verifying save before exiting the App
-			AppClosing = new RelayCommand<System.ComponentModel.CancelEventArgs>(Execute);
+			AppClosing = new RelayCommand<System.ComponentModel.CancelEventArgs>(OnAppClosing);
 
 			// Initialize flags that control the Save functions of the Main Tool Bar
 			_saveEnabled = false;
@@ -103,7 +103,7 @@ namespace Ixrerex.ViewModel
 		/// This is bound to the window's Closing event. Setting Cancel keeps the application open
 		/// when the user declines to discard unsaved changes.
 		/// </summary>
-		private void Execute(System.ComponentModel.CancelEventArgs cancelEventArgs)
+		private void OnAppClosing(System.ComponentModel.CancelEventArgs cancelEventArgs)
 		{
 			if (!CloseExistingDataEntry())
 			{
@@ -232,7 +232,7 @@ namespace Ixrerex.ViewModel
 			Application.Current.MainWindow.Focus();
 		}
 
-		private void OShowKeyboardHelp()
+		private void OnShowKeyboardHelp()
 		{
 			if (_helpKeyBoardShortCutView == null)
 			{
@@ -543,7 +543,7 @@ namespace Ixrerex.ViewModel
 			var vm = new ViewModelLocator().DataEntryVm;
 
 			// Force source update on cell currently in Edit mode
-			vm.ForceSouceUpdate();
+			vm.ForceSourceUpdate();
 
 			if (!vm.IsDirty)
 			{
